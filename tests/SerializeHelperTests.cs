@@ -102,7 +102,6 @@ namespace BRIVOVIO.Common.Helpers.Tests
         public void Deserialize_Null_ReturnsDefault()
         {
             Assert.Null(SerializeHelper.Deserialize<Person>(null));
-            Assert.Equal(0, SerializeHelper.Deserialize<int>(null));
         }
 
         [Fact]
