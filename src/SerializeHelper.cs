@@ -150,11 +150,11 @@ namespace BRIVOVIO.Common.Helpers
                     {
                         s = s + formatString + subObj?.ToString();
                     }
-                    else if (type.IsGenericType || type.Name.StartsWith("List"))
+                    else if (subObj != null && (type.IsGenericType || type.Name.StartsWith("List")))
                     {
                         // Any generic type, including Nullable or Dictionary, takes this branch
-                        // and relies on Count and an int indexer named Item; a null list throws
-                        // here.
+                        // and relies on Count and an int indexer named Item; a null list takes
+                        // the branch below and writes nothing.
                         Type typeSub = subObj.GetType();
                         int c = Convert.ToInt32(typeSub.GetProperty("Count").GetValue(subObj, null));
                         for (int i = 0; i < c; i++)
@@ -195,11 +195,11 @@ namespace BRIVOVIO.Common.Helpers
                     var subObj = property.GetValue(t, null);
                     if (type.IsValueType || type.Name.StartsWith("String"))
                     {
-                        // Values are inserted unencoded, and a null string becomes an empty value,
+                        // Values are URL-encoded, and a null string becomes an empty value,
                         // as in "&name=".
-                        s += string.Format(formatString, name, subObj);
+                        s += string.Format(formatString, name, Uri.EscapeDataString(Convert.ToString(subObj)));
                     }
-                    else if (type.IsGenericType || type.Name.StartsWith("List"))
+                    else if (subObj != null && (type.IsGenericType || type.Name.StartsWith("List")))
                     {
                         Type typeSub = subObj.GetType();
                         int c = Convert.ToInt32(typeSub.GetProperty("Count").GetValue(subObj, null));
@@ -259,9 +259,10 @@ namespace BRIVOVIO.Common.Helpers
         /// <returns></returns>
         public static T ParamParse<T>( string parseData)
         {
-            // ParseUrl returns null for an empty input, and AllKeys then throws. Keys come back
-            // lowercased, so mapping onto members relies on Json.NET's case-insensitive matching.
-            var nvc = RegexHelper.ParseUrl(parseData);
+            // ParseUrl returns null for an empty input, which gives an object with no members
+            // set. Keys come back lowercased, so mapping onto members relies on Json.NET's
+            // case-insensitive matching.
+            var nvc = RegexHelper.ParseUrl(parseData) ?? new System.Collections.Specialized.NameValueCollection();
             var dic = nvc.AllKeys.ToDictionary(k => k, k => nvc[k]);
             // Every value round-trips as a JSON string, so Json.NET's conversion decides whether
             // numeric or date members parse.
@@ -280,10 +281,10 @@ namespace BRIVOVIO.Common.Helpers
             var properties = t.GetType().GetProperties();
             foreach (var propertyInfo in properties)
             {
-                if (propertyInfo.GetValue(t) == null)
+                if (propertyInfo.PropertyType == typeof(string) && propertyInfo.GetValue(t) == null)
                 {
-                    // Every null property is set to a string, so a null property of a non-string
-                    // type throws here.
+                    // Only null string properties are set; null properties of other types stay
+                    // null.
                     propertyInfo.SetValue(t, fillInfo, null);
                 }
             }

@@ -54,6 +54,7 @@ namespace BRIVOVIO.Common.Helpers.Tests
         {
             Assert.Equal("|A|1|B|2|C|3", SerializeHelper.SerializeFormat(NewTeam()));
             Assert.Equal(",Tom,5", SerializeHelper.SerializeFormat(new Person { Name = "Tom", Age = 5 }, ","));
+            Assert.Equal("|C|3", SerializeHelper.SerializeFormat(new Team { Leader = new Person { Name = "C", Age = 3 } }));
         }
 
         [Fact]
@@ -63,6 +64,8 @@ namespace BRIVOVIO.Common.Helpers.Tests
             Assert.Equal("&Name=Tom&Age=5", SerializeHelper.FormatParam(p));
             Assert.Equal("?Name=Tom&Age=5", SerializeHelper.FormatFirstParam(p));
             Assert.Equal("Name=Tom&Age=5", SerializeHelper.FormatTrimFirstParam(p));
+            Assert.Equal("&Name=Tom%20%26%20Jerry%3D&Age=5", SerializeHelper.FormatParam(new Person { Name = "Tom & Jerry=", Age = 5 }));
+            Assert.Equal("&Name=C&Age=3", SerializeHelper.FormatParam(new Team { Leader = new Person { Name = "C", Age = 3 } }));
         }
 
         [Fact]
@@ -71,6 +74,7 @@ namespace BRIVOVIO.Common.Helpers.Tests
             var p = SerializeHelper.ParamParse<Person>("a.aspx?name=Tom&age=5");
             Assert.Equal("Tom", p.Name);
             Assert.Equal(5, p.Age);
+            Assert.NotNull(SerializeHelper.ParamParse<Person>(""));
         }
 
         [Fact]
@@ -79,6 +83,7 @@ namespace BRIVOVIO.Common.Helpers.Tests
             var c = SerializeHelper.FillStringWithEmptyProprty(new Contact { Name = "Tom" }, "-");
             Assert.Equal("Tom", c.Name);
             Assert.Equal("-", c.Phone);
+            Assert.Null(SerializeHelper.FillStringWithEmptyProprty(new Team(), "-").Leader);
         }
 
         [Fact]
